@@ -19,9 +19,7 @@ namespace Intel.PVT.Common.Exceptions
         public ConformanceEngineException(string message)
             : base(message)
         {
-            // No separator is placed between the type name and the message, so both run together
-            // in the log.
-            Logger.Write(this.GetType().Name + message, "DetEx",
+            Logger.Write(this.GetType().Name + ": " + message, "DetEx",
                          (int)EntLibLogPriority.Error);
         }
 

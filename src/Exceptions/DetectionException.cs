@@ -19,8 +19,7 @@ namespace Intel.PVT.Common.Exceptions
         public DetectionException(string message)
             : base(message)
         {
-            // The type name and message are written with no separator between them.
-            Logger.Write(this.GetType().Name + message, "DetEx", (int)EntLibLogPriority.Error);
+            Logger.Write(this.GetType().Name + ": " + message, "DetEx", (int)EntLibLogPriority.Error);
         }
 
         public DetectionException(string message, Exception innerException)
