@@ -1,4 +1,4 @@
-namespace Intel.PVT.Common
+namespace Intel.PVT.Common.Interfaces
 {
     /// <summary>
     /// Anything that exposes a display name.
