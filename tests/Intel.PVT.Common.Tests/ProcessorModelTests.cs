@@ -1,16 +1,95 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Xunit;
+using ProcessorInfo = Intel.PVT.Common.ProcessorModel.ProcessorInfo;
 
 namespace Intel.PVT.Common.Tests
 {
     public class ProcessorModelTests
     {
+        private const byte SMT = 1;
+
+        private static bool IsSingleBit(ulong mask)
+        {
+            return mask != 0 && (mask & (mask - 1)) == 0;
+        }
+
         [Fact]
-        public void ThisMachine()
+        public void ThisMachineHasOneThreadPerLogicalCpuAndEachCoreUnderAPackage()
         {
             var model = new ProcessorModel();
-            Assert.Equal(Environment.ProcessorCount, model.GetThreads().Count);
+            var threads = model.GetThreads();
+
+            Assert.Equal(Environment.ProcessorCount, threads.Count);
+            Assert.All(threads, t => Assert.True(IsSingleBit(t.GroupAffinity.Mask)));
+            Assert.Equal(threads.Count, threads.Select(t => t.GroupAffinity.Mask).Distinct().Count());
+            Assert.All(model.GetCores(), c => Assert.NotNull(c.Parent));
+            Assert.All(model.GetCPUs(), p => Assert.Equal(
+                Enumerable.Range(0, p.Cores.Count).Select(i => (uint)i), p.Cores.Select(c => c.Id)));
+        }
+
+        [Fact]
+        public void BuildsTheTreeFromARelationList()
+        {
+            var model = new ProcessorModel(new List<ProcessorInfo>
+            {
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, SMT, 0x3),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorPackage, 0, 0xF),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, SMT, 0xC),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, 0, 0x30),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationCache, 0, 0xF),
+            });
+
+            var package = Assert.Single(model.GetCPUs());
+            Assert.Equal(new ulong[] { 0x3, 0xC }, package.Cores.Select(c => c.GroupAffinity.Mask));
+            Assert.Equal(new uint[] { 0, 1 }, package.Cores.Select(c => c.Id));
+            Assert.All(package.Cores, c => Assert.Same(package, c.Parent));
+            Assert.Equal(new ulong[] { 0x1, 0x2 }, package.Cores[0].Threads.Select(t => t.GroupAffinity.Mask));
+            Assert.Equal(new ulong[] { 0x4, 0x8 }, package.Cores[1].Threads.Select(t => t.GroupAffinity.Mask));
+            Assert.Equal(new uint[] { 0, 1 }, package.Cores[1].Threads.Select(t => t.Id));
+
+            // A core without SMT gets one thread with the core's own mask; one outside every
+            // package keeps its global id and no parent.
+            var lone = model.GetCores()[2];
+            Assert.Null(lone.Parent);
+            Assert.Equal(2u, lone.Id);
+            Assert.Equal(0x30ul, Assert.Single(lone.Threads).GroupAffinity.Mask);
+            Assert.Equal(5, model.GetThreads().Count);
+
+            model.Reset();
+            Assert.NotSame(package, Assert.Single(model.GetCPUs()));
+            Assert.Equal(5, model.GetThreads().Count);
+        }
+
+        private static ulong CurrentThreadAffinity()
+        {
+            string line = File.ReadAllLines("/proc/thread-self/status").Single(l => l.StartsWith("Cpus_allowed:"));
+            string hex = line.Substring("Cpus_allowed:".Length).Trim().Replace(",", "");
+            return Convert.ToUInt64(hex.Substring(Math.Max(0, hex.Length - 16)), 16);
+        }
+
+        [Fact]
+        public void SetAffinityPinsTheCallingThreadAndResetAffinityRestoresIt()
+        {
+            ulong original = CurrentThreadAffinity();
+            var thread = new ProcessorModel().GetThreads().Last();
+
+            Assert.True(thread.SetAffinity());
+            Assert.Equal(thread.GroupAffinity.Mask, CurrentThreadAffinity());
+
+            Assert.True(thread.ResetAffinity());
+            Assert.Equal(original, CurrentThreadAffinity());
+        }
+
+        [Fact]
+        public void BitnessOfThisProcessAndOs()
+        {
+            Assert.True(ProcessorModel.IsProcess64Bit);
+            // Mono has no machine-level environment, so PROCESSOR_ARCHITECTURE is never found.
+            Assert.False(ProcessorModel.IsOs64Bit);
+            Assert.False(ProcessorModel.IsWow64Process);
         }
     }
 }
