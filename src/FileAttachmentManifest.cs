@@ -20,12 +20,11 @@ namespace Intel.PVT.Common
     {
         /// <summary>
         /// BaseGet returns entries created by CreateNewElement, which are
-        /// FileAttachmentManifestEntry, so the as-cast to FileAttachmentCollection yields null for
-        /// them.
+        /// FileAttachmentManifestEntry.
         /// </summary>
-        public FileAttachmentCollection this[int index]
+        public FileAttachmentManifestEntry this[int index]
         {
-            get { return BaseGet(index) as FileAttachmentCollection; }
+            get { return BaseGet(index) as FileAttachmentManifestEntry; }
             set
             {
                 if (BaseGet(index) != null)

@@ -182,6 +182,7 @@ namespace Intel.PVT.Common
                              "; Innermost Exception = " + GetInnerMostExeptionMessage(e),
                     "Serializeable.cs", 1);
             }
+            serializedStream.Position = 0;
             return serializedStream;
         }
 

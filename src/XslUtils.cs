@@ -109,9 +109,7 @@ namespace Intel.PVT.Common
         {
             if (xmlDocSrc == null || string.IsNullOrEmpty(xslPath))
             {
-                // The arguments are passed in the opposite order to the other throw sites in this
-                // class.
-                throw new XmlSerializeException("xmlDocSrc", "ApplyXslTransform: null xml source doc or XSL path.");
+                throw new XmlSerializeException("ApplyXslTransform: null xml source doc or XSL path.", THIS_MODULE);
             }
 
             string ret = string.Empty;
