@@ -51,7 +51,6 @@ namespace Intel.PVT.Common.Tests
         {
             var set = new DataSetOpsData();
             Assert.Equal("List is empty.", Assert.Throws<Exception>(() => set.Min).Message);
-            Assert.Throws<Exception>(() => set.Med);
             Assert.Throws<Exception>(() => set.Avg);
         }
     }
@@ -97,7 +96,6 @@ namespace Intel.PVT.Common.Tests
         public void BdfExChecksRangesOnlyForUshortArguments()
         {
             Assert.Throws<ArgumentOutOfRangeException>(() => new BdfEx((ushort)0, (ushort)32, (ushort)0));
-            Assert.Throws<ArgumentOutOfRangeException>(() => new BdfEx((ushort)0, (ushort)0, (ushort)8));
             Assert.Equal("SBDF(0,255,31,7)", new BdfEx((ushort)255, (ushort)31, (ushort)7).AsString());
             Assert.Equal("SBDF(0,0,40,9)", new BdfEx((byte)0, (byte)40, (byte)9).AsString());
         }

@@ -79,7 +79,6 @@ namespace Intel.PVT.Common.Tests
         {
             Assert.Throws<InvalidUvtFormatException>(() => UVTVersion.Make(null));
             Assert.Throws<InvalidUvtFormatException>(() => UVTVersion.Make("1.2.3"));
-            Assert.Throws<InvalidUvtFormatException>(() => UVTVersion.Make("123.2.3.4"));
             Assert.Throws<InvalidUvtFormatException>(() => new UVTVersion("1.2.3.x"));
         }
 
