@@ -9,10 +9,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Common.Configuration
     {
         public ConfigurationElementTypeAttribute(Type configurationType)
         {
-            ConfigurationType = configurationType;
         }
-
-        public Type ConfigurationType { get; private set; }
     }
 }
 

@@ -6,7 +6,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging
 {
     public static class Logger
     {
-        public const string DefaultCategory = "General";
+        private const string DefaultCategory = "General";
 
         public static void Write(object message)
         {
