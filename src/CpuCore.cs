@@ -36,9 +36,9 @@ namespace Intel.PVT.Common
         }
 
         /// <summary>
-        /// Returns the core's own id, not its parent package's id.
+        /// Returns the parent package's id, or 0 while the core has no parent.
         /// </summary>
-        public uint PackageId => _id;
+        public uint PackageId => _parent?.Id ?? 0;
 
         public List<ICpuThread> Threads => _threads;
 

@@ -38,29 +38,36 @@ namespace Intel.PVT.Common.Tests
                 new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, SMT, 0x3),
                 new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorPackage, 0, 0xF),
                 new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, SMT, 0xC),
-                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, 0, 0x30),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, 0, 0x10),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorPackage, 0, 0xF0),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, 0, 0x20),
+                new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationProcessorCore, 0, 0x300),
                 new ProcessorInfo(LOGICAL_PROCESSOR_RELATIONSHIP.RelationCache, 0, 0xF),
             });
 
-            var package = Assert.Single(model.GetCPUs());
+            var packages = model.GetCPUs();
+            Assert.Equal(new uint[] { 0, 1 }, packages.Select(p => p.Id));
+            var package = packages[0];
             Assert.Equal(new ulong[] { 0x3, 0xC }, package.Cores.Select(c => c.GroupAffinity.Mask));
-            Assert.Equal(new uint[] { 0, 1 }, package.Cores.Select(c => c.Id));
-            Assert.All(package.Cores, c => Assert.Same(package, c.Parent));
+            Assert.Equal(new ulong[] { 0x10, 0x20 }, packages[1].Cores.Select(c => c.GroupAffinity.Mask));
+            Assert.All(packages, p => Assert.Equal(new uint[] { 0, 1 }, p.Cores.Select(c => c.Id)));
+            Assert.All(packages, p => Assert.All(p.Cores, c => Assert.Same(p, c.Parent)));
+            Assert.All(packages, p => Assert.All(p.Cores, c => Assert.Equal(p.Id, ((CpuCore)c).PackageId)));
             Assert.Equal(new ulong[] { 0x1, 0x2 }, package.Cores[0].Threads.Select(t => t.GroupAffinity.Mask));
             Assert.Equal(new ulong[] { 0x4, 0x8 }, package.Cores[1].Threads.Select(t => t.GroupAffinity.Mask));
             Assert.Equal(new uint[] { 0, 1 }, package.Cores[1].Threads.Select(t => t.Id));
 
             // A core without SMT gets one thread with the core's own mask; one outside every
             // package keeps its global id and no parent.
-            var lone = model.GetCores()[2];
+            var lone = model.GetCores()[4];
             Assert.Null(lone.Parent);
-            Assert.Equal(2u, lone.Id);
-            Assert.Equal(0x30ul, Assert.Single(lone.Threads).GroupAffinity.Mask);
-            Assert.Equal(5, model.GetThreads().Count);
+            Assert.Equal(4u, lone.Id);
+            Assert.Equal(0x300ul, Assert.Single(lone.Threads).GroupAffinity.Mask);
+            Assert.Equal(7, model.GetThreads().Count);
 
             model.Reset();
-            Assert.NotSame(package, Assert.Single(model.GetCPUs()));
-            Assert.Equal(5, model.GetThreads().Count);
+            Assert.NotSame(package, model.GetCPUs()[0]);
+            Assert.Equal(7, model.GetThreads().Count);
         }
 
         private static ulong CurrentThreadAffinity()
