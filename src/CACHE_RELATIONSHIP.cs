@@ -22,6 +22,7 @@ namespace Intel.PVT.Common
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
         public Byte[] Reserved;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public GROUP_AFFINITY[] GroupMask;
     }
 }

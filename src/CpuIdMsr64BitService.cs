@@ -110,6 +110,7 @@ namespace Intel.PVT.Common
                         Logger.Write("CpuIdMsr64BitApp service didn't start within 10 seconds", "CpuIdMsr64BitService", 1);
                         return;
                     }
+                    theProcess.Close();
 
                     NetNamedPipeBinding netPipeBinding = new NetNamedPipeBinding() { SendTimeout = TimeSpan.FromSeconds(2) };
                     DuplexChannelFactory<ICpuIdMsr64Bit> pipeFactory = new DuplexChannelFactory<ICpuIdMsr64Bit>(new InstanceContext(new LoggerCallBack()), netPipeBinding, new EndpointAddress("net.pipe://localhost/CpuIdMsr"));
@@ -237,9 +238,12 @@ namespace Intel.PVT.Common
 
         static void DeleteRegistryKey()
         {
-            if (Registry.CurrentUser.OpenSubKey(MAIN_APP_SIGNAL_REGISTRY_PATH) != null)
+            using (var reg = Registry.CurrentUser.OpenSubKey(MAIN_APP_SIGNAL_REGISTRY_PATH))
             {
-                Registry.CurrentUser.DeleteSubKeyTree(MAIN_APP_SIGNAL_REGISTRY_PATH);
+                if (reg != null)
+                {
+                    Registry.CurrentUser.DeleteSubKeyTree(MAIN_APP_SIGNAL_REGISTRY_PATH);
+                }
             }
         }
 

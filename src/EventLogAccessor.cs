@@ -28,7 +28,12 @@ namespace Intel.PVT.Common
             {
                 throw new DetectionException("Log error: "+ name +" not found, number of logs is "+ logs.Length);
             }
-            return logs.FirstOrDefault(l => string.Equals(l.Log, name));
+            EventLog found = logs.FirstOrDefault(l => string.Equals(l.Log, name));
+            foreach (EventLog log in logs.Where(l => l != found))
+            {
+                log.Dispose();
+            }
+            return found;
         }
 
         public DateTime GetWindowsShutdownTime()
@@ -62,6 +67,7 @@ namespace Intel.PVT.Common
                     }
                 }
             }
+            systemLog.Dispose();
 
             if (eventLogEntry == null)
             {

@@ -16,6 +16,7 @@ namespace Intel.PVT.Common
         /// </summary>
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
         public Byte[] Reserved;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public PROCESSOR_GROUP_INFO[] GroupInfo;
     }
 }

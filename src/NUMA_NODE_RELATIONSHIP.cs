@@ -10,11 +10,12 @@ namespace Intel.PVT.Common
     {
         public UInt32 Flags;
         /// <summary>
-        /// Twenty reserved bytes come before GroupCount.
+        /// Eighteen reserved bytes come before GroupCount.
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 20)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 18)]
         public Byte[] Reserved;
         public UInt16 GroupCount;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public GROUP_AFFINITY[] GroupMask;
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.InteropServices;
 
 namespace Intel.PVT.Common
@@ -14,8 +15,8 @@ namespace Intel.PVT.Common
         public byte[] Reserved;
 
         /// <summary>
-        /// Private, yet still part of the marshaled layout.
+        /// Private, yet still part of the marshaled layout; pointer-sized, as the native mask is.
         /// </summary>
-        uint ActiveProcessorMask;
+        UIntPtr ActiveProcessorMask;
     }
 }

@@ -15,6 +15,7 @@ namespace Intel.PVT.Common
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 21)]
         public byte[] Reserved;
         public UInt16 GroupCount;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
         public GROUP_AFFINITY[] GroupMask;
     }
 

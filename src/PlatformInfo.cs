@@ -40,6 +40,7 @@ namespace Intel.PVT.Common
             }
 
             String manufacturer = "";
+            using (queryCollection)
             foreach (ManagementObject mgmtObj in queryCollection)
             {
                 // Only handle first CPU if multiple exist on system

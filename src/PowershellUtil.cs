@@ -12,14 +12,16 @@ namespace Intel.PVT.Common
         /// </summary>
         public static string InvokePowershellScript(string script)
         {
-            var ps = PowerShell.Create().AddScript(script);
-            var pSOutput = ps.Invoke();
-            if (ps.HadErrors)
+            using (var ps = PowerShell.Create().AddScript(script))
             {
-                throw new Exception();
-            }
+                var pSOutput = ps.Invoke();
+                if (ps.HadErrors)
+                {
+                    throw new Exception();
+                }
 
-            return pSOutput.Count > 0 ? pSOutput[0].ToString() : string.Empty;
+                return pSOutput.Count > 0 ? pSOutput[0].ToString() : string.Empty;
+            }
         }
 
         /// <summary>
@@ -27,9 +29,11 @@ namespace Intel.PVT.Common
         /// </summary>
         public static Collection<PSObject> InvokePowershellScript_bluetooth(string script)
         {
-            PowerShell ps = PowerShell.Create().AddScript(script);
-
-            Collection<PSObject> retStrings = ps.Invoke();
+            Collection<PSObject> retStrings;
+            using (PowerShell ps = PowerShell.Create().AddScript(script))
+            {
+                retStrings = ps.Invoke();
+            }
 
             if (retStrings.Count > 0)
             {

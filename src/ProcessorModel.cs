@@ -282,14 +282,16 @@ namespace Intel.PVT.Common
                 processor.GroupMask = new GROUP_AFFINITY[processor.GroupCount];
 
                 int index = 0;
-                // Each mask is read at byte 32 plus the stride, while each group is read at 36 or
-                // 40 plus the same stride. For example, in a 64-bit process, entry 1 has its mask
-                // at byte 48 and its group at byte 56.
+                // Each mask is read at byte 32 plus the stride, 8 bytes wide in a 64-bit process and
+                // 4 in a 32-bit one, while each group is read at 36 or 40 plus the same stride. For
+                // example, in a 64-bit process, entry 1 has its mask at byte 48 and its group at
+                // byte 56.
                 for (int i = 0; i < processor.GroupCount; i++)
                 {
                     var ga = new GROUP_AFFINITY
                     {
-                        Mask = BitConverter.ToUInt64(packageInfoBytes, offset + index + 32),
+                        Mask = is64BitProcess ? BitConverter.ToUInt64(packageInfoBytes, offset + index + 32)
+                            : BitConverter.ToUInt32(packageInfoBytes, offset + index + 32),
                         Group = BitConverter.ToUInt16(packageInfoBytes, offset + index + groupMaskStart)
                     };
 

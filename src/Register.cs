@@ -89,9 +89,8 @@ namespace Intel.PVT.Common
             UInt32 mask = 1;
             if (nBits > 1)
             {
-                // With nBits of 32, C# masks the shift count to 0, so the mask becomes 0 and the
-                // result is 0.
-                mask = ((mask << nBits) - 1);
+                // C# masks a 32-bit shift count to its low 5 bits, so 32 bits take the full mask.
+                mask = nBits >= 32 ? UInt32.MaxValue : ((mask << nBits) - 1);
             }
             return ((regVal >> bitOffset) & mask);
         }        
@@ -102,9 +101,8 @@ namespace Intel.PVT.Common
         /// <returns>Returns value of register bits at provided offset and size</returns>
         public ulong ReadRegisterBits(ushort offset, ushort readsize)
         {
-            // Mask is 2^readsize - 1; for example, readsize 3 gives 7. A readsize of 64 rounds
-            // through double, so the mask is not all ones.
-            UInt64 mask = (UInt64)(Math.Pow(2, readsize)) - 1;
+            // Mask is 2^readsize - 1; for example, readsize 3 gives 7, and 64 gives all ones.
+            UInt64 mask = readsize >= MAX_REGISTER_BITS ? UInt64.MaxValue : (1UL << readsize) - 1;
             return ((RegisterData >> offset) & mask);
         }
 
@@ -138,9 +136,8 @@ namespace Intel.PVT.Common
             if (offset + fieldLength > MAX_REGISTER_BITS)
                 Logger.Write(string.Format("Field Offset: {0} Field Length: {1} Write Value: {2} Error: This write will result in a register overflow.", offset, fieldLength, value), "SPI", 3);
 
-            // For a field length of 64 the double math gives an imprecise mask; field lengths of
-            // 32 or less are exact.
-            UInt64 fieldMask = (ulong)(Math.Pow(2, fieldLength) - 1);
+            // A field length of 64 or more takes all bits.
+            UInt64 fieldMask = fieldLength >= MAX_REGISTER_BITS ? UInt64.MaxValue : (1UL << (int)fieldLength) - 1;
             ulong positionedMask = fieldMask << offset;
             // Masking before the shift keeps bits outside the field unchanged.
             value &= fieldMask;
@@ -211,14 +208,14 @@ namespace Intel.PVT.Common
 
         /// <summary>
         /// Returns the bit count of the value, treating 0 as needing 1 bit. For example, 5 gives
-        /// floor(log2 5) + 1 = 3. Math.Log in double can be off near large powers of two.
+        /// floor(log2 5) + 1 = 3.
         /// </summary>
         private UInt64 GetMinNumOfBitsInVal(UInt64 value)
         {
             UInt64 numBits = 1;
-            if (value != 0)
+            while ((value >>= 1) != 0)
             {
-                numBits = (UInt64)Math.Floor(Math.Log(value, 2)) + 1;
+                numBits++;
             }
 
             return numBits;

@@ -47,8 +47,8 @@ namespace Intel.PVT.Common
         }
 
         /// <summary>
-        /// Writes the serialized XML to a file in an existing directory, deleting any file already
-        /// at that path first.
+        /// Writes the serialized XML to a file in an existing directory, replacing any file already
+        /// at that path once the object has serialized.
         /// </summary>
         public void Serialize(string path)
         {
@@ -79,19 +79,16 @@ namespace Intel.PVT.Common
                 throw new ConformanceEngineException(
                     string.Format("Attempt to store serialized object in non-existent directory."));
 
-            // The old file is deleted before serializing, so a later failure leaves no file at
-            // all.
-            if (outputPath.Exists)
-                outputPath.Delete();
-
             // Serialize
             serializedData = Serialize(this); // returns empty for bad serializations
 
             // write it to the file without BOM
             XmlDocument doc = new XmlDocument();
             // A failed serialization returns an empty string, so LoadXml throws an XmlException
-            // here.
+            // here and the old file stays.
             doc.LoadXml(serializedData);
+            if (outputPath.Exists)
+                outputPath.Delete();
             string final = outputPath.FullName;
             // Re-saving through XmlDocument normalizes the output; the comment above says the file
             // is meant to be written without a BOM.
@@ -337,8 +334,9 @@ namespace Intel.PVT.Common
             if (stream == null)
                 throw new FileNotFoundException("Schema file not found in assembly", resource);
 
-            // The stream is never disposed.
-            XmlSchema schema = XmlSchema.Read(stream, null);
+            XmlSchema schema;
+            using (stream)
+                schema = XmlSchema.Read(stream, null);
 
             if (ReaderSettings == null)
                 ReaderSettings = new XmlReaderSettings();

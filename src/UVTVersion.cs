@@ -62,7 +62,7 @@ namespace Intel.PVT.Common
                 MinorReleaseNumber = version.MinorReleaseNumber;
                 HotFixNumber = version.HotFixNumber;
                 BuildNumber = version.BuildNumber;
-                _versionString = value;
+                _versionString = version.VersionString;
             }
         }
 
@@ -217,23 +217,19 @@ namespace Intel.PVT.Common
         }
 
         /// <summary>
-        /// Hashes the same text that Equals compares, so equal objects hash alike.
+        /// Hashes the numeric parts that Equals compares, so equal objects hash alike.
         /// </summary>
         public override int GetHashCode()
         {
-            if (VersionString == null)
-            {
-                return 0;
-            }
-            return VersionString.GetHashCode();
+            return ToString().GetHashCode();
         }
 
         /// <summary>
-        /// Ordinal string comparison of the stored text, not the numeric parts.
+        /// Compares the numeric parts, as CompareTo and the operators do.
         /// </summary>
         protected bool Equals(UVTVersion other)
         {
-            bool rc = string.Equals(_versionString, other._versionString);
+            bool rc = CompareTo(other) == 0;
             return rc;
         }
 

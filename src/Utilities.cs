@@ -46,7 +46,8 @@ namespace Intel.PVT.Common
         /// <returns></returns>
         public static bool DoesCompatibleDriverExists(string targetCompatId)
         {
-            foreach (var obj in QueryWmi(@"root\CIMV2", "Win32_PnPSignedDriver"))
+            using (var drivers = QueryWmi(@"root\CIMV2", "Win32_PnPSignedDriver"))
+            foreach (var obj in drivers)
             {
                 var compatID = ((ManagementObject)obj).Properties["CompatID"];
                 if (compatID.Value != null && !String.IsNullOrEmpty(compatID.Value.ToString()))

@@ -1,6 +1,6 @@
 // Stand-in for PowerShell hosting: Invoke runs the added scripts in the pwsh tool (on PATH) and
 // returns one PSObject per line of output; HadErrors is set when a script wrote to its error
-// stream or pwsh failed.
+// stream or pwsh failed. Like the real one it is disposable, and refuses to run once disposed.
 using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.IO;
@@ -8,9 +8,10 @@ using System.Text;
 
 namespace System.Management.Automation
 {
-    public sealed class PowerShell
+    public sealed class PowerShell : IDisposable
     {
         private readonly StringBuilder _script = new StringBuilder();
+        private bool _disposed;
 
         private PowerShell()
         {
@@ -31,6 +32,10 @@ namespace System.Management.Automation
 
         public Collection<PSObject> Invoke()
         {
+            if (_disposed)
+            {
+                throw new ObjectDisposedException("PowerShell");
+            }
             string scriptFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".ps1");
             File.WriteAllText(scriptFile, _script.ToString(), new UTF8Encoding(true));
             try
@@ -62,6 +67,11 @@ namespace System.Management.Automation
             {
                 File.Delete(scriptFile);
             }
+        }
+
+        public void Dispose()
+        {
+            _disposed = true;
         }
     }
 

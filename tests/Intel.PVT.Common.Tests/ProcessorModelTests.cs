@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Xunit;
 using ProcessorInfo = Intel.PVT.Common.ProcessorModel.ProcessorInfo;
 
@@ -88,6 +89,51 @@ namespace Intel.PVT.Common.Tests
 
             Assert.True(thread.ResetAffinity());
             Assert.Equal(original, CurrentThreadAffinity());
+        }
+
+        private static T FromNative<T>(byte[] bytes)
+        {
+            GCHandle handle = GCHandle.Alloc(bytes, GCHandleType.Pinned);
+            try
+            {
+                return (T)Marshal.PtrToStructure(handle.AddrOfPinnedObject(), typeof(T));
+            }
+            finally
+            {
+                handle.Free();
+            }
+        }
+
+        [Fact]
+        public void NativeRecordsMarshalWithTheWindowsLayout()
+        {
+            // NUMA node 2: GroupCount at byte 22, then the mask of CPUs 4-7 in group 1 at byte 24.
+            var numaBytes = new byte[40];
+            numaBytes[0] = 2;
+            numaBytes[22] = 1;
+            numaBytes[24] = 0xF0;
+            numaBytes[32] = 1;
+            var numa = FromNative<NUMA_NODE_RELATIONSHIP>(numaBytes);
+            Assert.Equal(1, numa.GroupCount);
+            Assert.Equal(0xF0ul, numa.GroupMask[0].Mask);
+            Assert.Equal(1, numa.GroupMask[0].Group);
+
+            // A level 1 cache of CPUs 0-1, its mask at byte 32.
+            var cacheBytes = new byte[48];
+            cacheBytes[0] = 1;
+            cacheBytes[32] = 0x3;
+            var cache = FromNative<CACHE_RELATIONSHIP>(cacheBytes);
+            Assert.Equal(1, cache.Level);
+            Assert.Equal(0x3ul, cache.GroupMask[0].Mask);
+
+            // The 64-bit record's union starts at byte 16.
+            var recordBytes = new byte[32];
+            recordBytes[8] = (byte)LOGICAL_PROCESSOR_RELATIONSHIP.RelationNumaNode;
+            recordBytes[16] = 5;
+            Assert.Equal(5u, FromNative<SYSTEM_LOGICAL_PROCESSOR_INFORMATIONx64>(recordBytes).NumaNodeNumber);
+
+            // A group's active mask is pointer-sized, after 40 bytes of counts and reserved bytes.
+            Assert.Equal(40 + IntPtr.Size, Marshal.SizeOf(typeof(PROCESSOR_GROUP_INFO)));
         }
 
         [Fact]

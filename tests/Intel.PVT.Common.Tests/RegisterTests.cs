@@ -43,6 +43,7 @@ namespace Intel.PVT.Common.Tests
             Assert.True(Register.GetSingleBit(0x8000000000000000, 63));
             Assert.Equal(0x7u, Register.GetBitRange(0xF0, 4, 3));
             Assert.Equal(1u, Register.GetBitRange(0x2, 1, 1));
+            Assert.Equal(0xFFFFFFFFu, Register.GetBitRange(0xFFFFFFFF, 0, 32));
             Assert.Equal((byte)8, new RegisterField(8, 15).FieldLength);
         }
 
@@ -65,6 +66,20 @@ namespace Intel.PVT.Common.Tests
             Assert.Equal(0xFFFFF0AFul, register.RegisterValue);
             Assert.Equal(0xAul, register.ReadRegisterBits(4, 4));
             Assert.Equal(0xFFFFF0AFul << 4, register << 4);
+        }
+
+        [Fact]
+        public void SixtyFourBitFieldsKeepEveryBit()
+        {
+            var register = new Register(ulong.MaxValue);
+            Assert.Equal(ulong.MaxValue, register.ReadRegisterBits(0, 64));
+
+            // 2^48 - 1 needs 48 bits; bit 48 of the register stays set.
+            register.WriteRegisterBits(0, 0xFFFFFFFFFFFFul);
+            Assert.Equal(ulong.MaxValue, register.RegisterValue);
+
+            register.WriteRegisterBits(0, 64, 0x8000000000000001ul);
+            Assert.Equal(0x8000000000000001ul, register.RegisterValue);
         }
 
         [Fact]

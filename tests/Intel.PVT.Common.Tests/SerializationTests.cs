@@ -58,7 +58,27 @@ namespace Intel.PVT.Common.Tests
             Assert.Equal("XML and object mismatch.", mismatch.Message);
             Assert.Throws<ConformanceEngineException>(() => version.Serialize(_folder.PathOf("no/such/dir/v.xml")));
             Assert.Throws<XmlSerializeException>(() => Serializeable.Serialize(null));
+
+            string existing = _folder.PathOf("existing.xml");
+            File.WriteAllText(existing, "old");
+            Assert.Throws<XmlException>(() => new Unserializable().Serialize(existing));
+            Assert.Equal("old", File.ReadAllText(existing));
         }
+    }
+
+    public class Unserializable : Serializeable
+    {
+        public string Value
+        {
+            get { throw new InvalidOperationException(); }
+            set { }
+        }
+    }
+
+    public class TwoTables
+    {
+        public TableData First;
+        public string Name;
     }
 
     public class UVTVersionTests
@@ -98,12 +118,14 @@ namespace Intel.PVT.Common.Tests
         }
 
         [Fact]
-        public void EqualsComparesTheText()
+        public void EqualsComparesTheNumericParts()
         {
             var v = UVTVersion.Make("1.2.3.4");
             Assert.True(v.Equals(new UVTVersion("1.2.3.4")));
             Assert.Equal(v.GetHashCode(), new UVTVersion("1.2.3.4").GetHashCode());
-            Assert.False(v.Equals(new UVTVersion("01.2.3.4")));
+            Assert.True(v.Equals(new UVTVersion("01.2.3.4")));
+            Assert.Equal(v.GetHashCode(), new UVTVersion("01.2.3.4").GetHashCode());
+            Assert.False(v.Equals(new UVTVersion("1.2.3.5")));
             Assert.True(v == new UVTVersion("01.2.3.4"));
             Assert.False(v.Equals("1.2.3.4"));
         }
@@ -140,6 +162,12 @@ namespace Intel.PVT.Common.Tests
             var back = Read(xml);
             Assert.Equal(table, back);
             Assert.Equal(table.GetHashCode(), back.GetHashCode());
+            Assert.Equal(table, Read(Write(back)));
+
+            var pair = (TwoTables)new XmlSerializer(typeof(TwoTables)).Deserialize(new StringReader(
+                "<TwoTables><First>[0000] 01 02</First><Name>acm</Name></TwoTables>"));
+            Assert.Equal(new byte[] { 1, 2 }, pair.First.Bytes);
+            Assert.Equal("acm", pair.Name);
 
             Assert.Contains(">// Not Found!<", Write(new TableData()));
             Assert.Empty(Read("<TableData>\t\t// Not Found!</TableData>").Bytes);

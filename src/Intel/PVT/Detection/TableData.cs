@@ -20,8 +20,7 @@ namespace Intel.PVT.Detection
 
         public TableData()
         {
-            // Parameterless construction leaves Tabs null, so WriteXml on an empty instance writes
-            // only the "// Not Found!" text with no indent.
+            // Parameterless construction leaves Tabs null, so WriteXml writes no indent.
             Bytes = new byte[0];
         }
 
@@ -61,7 +60,7 @@ namespace Intel.PVT.Detection
             strbuilder.Append(Environment.NewLine);
             // The closing line is indented one tab less, so the end tag lines up with its parent
             // element.
-            strbuilder.Append(Tabs.Substring(1));
+            strbuilder.Append(string.IsNullOrEmpty(Tabs) ? Tabs : Tabs.Substring(1));
             writer.WriteString(strbuilder.ToString());
         }
 
@@ -71,7 +70,7 @@ namespace Intel.PVT.Detection
         /// </summary>
         public void ReadXml(XmlReader reader)
         {
-            var content = reader.ReadString();
+            var content = reader.ReadElementContentAsString();
 
             //Check for even number of '[' and ']'
             if (content.Count(c => c == '[') != content.Count(c => c == ']'))
