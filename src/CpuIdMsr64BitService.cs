@@ -57,7 +57,7 @@ namespace Intel.PVT.Common
                     }
                     catch (Exception ex)
                     {
-                        Logger.Write("Failed to initialize the CpuIdMsr64bitApp, msg = " + ex.Message, "CpuIdMsr64BitService", 3);
+                        Logger.Write("Failed to initialize the CpuIdMsr64bitApp, msg = " + ex.Message, "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
                         return null;
                     }
                 }
@@ -98,7 +98,7 @@ namespace Intel.PVT.Common
 
                     theProcess.Start();
 
-                    Logger.Write("Started the CpuIdMsr64BitApp", "CpuIdMsr64BitService", 3);
+                    Logger.Write("Started the CpuIdMsr64BitApp", "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
 
                     //Sometimes watching for the new process to start with 
                     //Exited/Disposed events didn't catch when the app quit for some reason so this way we don't have to worry about it.
@@ -107,7 +107,7 @@ namespace Intel.PVT.Common
                     {
                         theProcess.Close();
 
-                        Logger.Write("CpuIdMsr64BitApp service didn't start within 10 seconds", "CpuIdMsr64BitService", 1);
+                        Logger.Write("CpuIdMsr64BitApp service didn't start within 10 seconds", "CpuIdMsr64BitService", (int)EntLibLogPriority.Error);
                         return;
                     }
                     theProcess.Close();
@@ -119,7 +119,7 @@ namespace Intel.PVT.Common
                     Thread.Sleep(2000);
                     _pipeService.Connect();
 
-                    Logger.Write("Created the named pipe and channel for the CpuIdMsr64BitApp", "CpuIdMsr64BitService", 3);
+                    Logger.Write("Created the named pipe and channel for the CpuIdMsr64BitApp", "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
                 }
             }
         }
@@ -152,14 +152,14 @@ namespace Intel.PVT.Common
             }
             catch (Exception ex)
             {
-                Logger.Write("Exception getting CpuId, not launching the CpuIdMsr64BitApp. Msg=" + ex.Message, "CpuIdMsr64BitService", 3);
+                Logger.Write("Exception getting CpuId, not launching the CpuIdMsr64BitApp. Msg=" + ex.Message, "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
                 return false;
             }
 
 
             if (cpuId == 0)
             {
-                Logger.Write("Failed to get CpuId, not launching the CpuIdMsr64BitApp", "CpuIdMsr64BitService", 3);
+                Logger.Write("Failed to get CpuId, not launching the CpuIdMsr64BitApp", "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
                 return false;
             }
 
@@ -173,7 +173,7 @@ namespace Intel.PVT.Common
 
             if (!capable)
             {
-                Logger.Write("CpuId 0x" + cpuId.ToString("X") + " did not match EP processor, not launching the CpuIdMsr64BitApp", "CpuIdMsr64BitService", 3);
+                Logger.Write("CpuId 0x" + cpuId.ToString("X") + " did not match EP processor, not launching the CpuIdMsr64BitApp", "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
             }
 
             return capable;
@@ -197,7 +197,7 @@ namespace Intel.PVT.Common
             }
             catch (Exception ex)
             {
-                Logger.Write("Failed to kill the 64-bit process, msg=" + ex.Message, "CpuIdMsr64BitService", 3);
+                Logger.Write("Failed to kill the 64-bit process, msg=" + ex.Message, "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
             }
         }
 
@@ -229,7 +229,7 @@ namespace Intel.PVT.Common
 
             if (success)
             {
-                Logger.Write("64bit service successfully started, waited " + i + " seconds", "CpuIdMsr64BitService", 3);
+                Logger.Write("64bit service successfully started, waited " + i + " seconds", "CpuIdMsr64BitService", (int)EntLibLogPriority.Info);
             }
 
             return success;
@@ -308,7 +308,7 @@ namespace Intel.PVT.Common
     {
         public void LoggingCallback(string msg)
         {
-            Logger.Write(msg, "CpuIdMsr64BitApp", 3);
+            Logger.Write(msg, "CpuIdMsr64BitApp", (int)EntLibLogPriority.Info);
         }
     }
 

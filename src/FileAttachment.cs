@@ -183,7 +183,7 @@ namespace Intel.PVT.Common
             }
             catch (Exception e)
             {
-                Logger.Write("Failed to create a FileAttachment object, Error msg = " + e.Message, "FileAttachment", 1);
+                Logger.Write("Failed to create a FileAttachment object, Error msg = " + e.Message, "FileAttachment", (int)EntLibLogPriority.Error);
                 FileBinary = new FileBinaryContainer();
             }
         }
@@ -222,7 +222,7 @@ namespace Intel.PVT.Common
                     string.Format("FileAttachmentFactory create error, dir = {0}, ex = {1}",
                                     directory == null ? "(null)" : directory.FullName,
                                     ex.Message),
-                                    "FileAttachmentFactory", 1);
+                                    "FileAttachmentFactory", (int)EntLibLogPriority.Error);
                 return new List<FileAttachment>();
             }
         }

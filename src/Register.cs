@@ -130,11 +130,11 @@ namespace Intel.PVT.Common
             // The write still goes ahead after the warning; the value is masked to the field width
             // below.
             if (GetMinNumOfBitsInVal(value) > fieldLength)
-                Logger.Write(string.Format("Field Length: {0} Write Value: {1} Error: The field to write is too small to represent write value. The write value will be truncated.", fieldLength, value), "SPI", 3);
+                Logger.Write(string.Format("Field Length: {0} Write Value: {1} Error: The field to write is too small to represent write value. The write value will be truncated.", fieldLength, value), "SPI", (int)EntLibLogPriority.Info);
 
             // The overflow is only logged; bits shifted past bit 63 are lost.
             if (offset + fieldLength > MAX_REGISTER_BITS)
-                Logger.Write(string.Format("Field Offset: {0} Field Length: {1} Write Value: {2} Error: This write will result in a register overflow.", offset, fieldLength, value), "SPI", 3);
+                Logger.Write(string.Format("Field Offset: {0} Field Length: {1} Write Value: {2} Error: This write will result in a register overflow.", offset, fieldLength, value), "SPI", (int)EntLibLogPriority.Info);
 
             // A field length of 64 or more takes all bits.
             UInt64 fieldMask = fieldLength >= MAX_REGISTER_BITS ? UInt64.MaxValue : (1UL << (int)fieldLength) - 1;

@@ -139,7 +139,7 @@ namespace Intel.PVT.Common
             {
                 Logger.Write("Exception: " + e.GetType().Name + ", " + e.Message +
                              "; Innermost Exception = " + GetInnerMostExeptionMessage(e),
-                    "Serializeable.cs", 4);
+                    "Serializeable.cs", (int)EntLibLogPriority.Trace);
             }
 
             return serializedString;
@@ -177,7 +177,7 @@ namespace Intel.PVT.Common
             {
                 Logger.Write("SerializeTo ERROR: " + e.GetType().Name + ", " + e.Message +
                              "; Innermost Exception = " + GetInnerMostExeptionMessage(e),
-                    "Serializeable.cs", 1);
+                    "Serializeable.cs", (int)EntLibLogPriority.Error);
             }
             serializedStream.Position = 0;
             return serializedStream;
@@ -218,7 +218,7 @@ namespace Intel.PVT.Common
             catch (XmlException e)
             {
                 Logger.Write("IsXml given invalid XML string, error: " + e.Message, THIS_MODULE,
-                    3);
+                    (int)EntLibLogPriority.Info);
                 return false;
             }
         }
@@ -307,7 +307,7 @@ namespace Intel.PVT.Common
             }
             catch (Exception e)
             {
-                Logger.Write("Deserialization exception: " + e.Message, THIS_MODULE, 1);
+                Logger.Write("Deserialization exception: " + e.Message, THIS_MODULE, (int)EntLibLogPriority.Error);
                 // Every failure, including schema validation errors, becomes this single wrapped
                 // exception.
                 throw new ConformanceEngineException("XML and object mismatch.", e);

@@ -60,7 +60,7 @@ namespace Intel.PVT.Common
 
                 }
             }
-            Logger.Write(String.Format("WMI_HELPER: Did not find driver: ID name {0}", targetCompatId), "WMI_HELPER", 3);
+            Logger.Write(String.Format("WMI_HELPER: Did not find driver: ID name {0}", targetCompatId), "WMI_HELPER", (int)EntLibLogPriority.Info);
             return false;
 
         }

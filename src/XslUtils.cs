@@ -152,9 +152,9 @@ namespace Intel.PVT.Common
             catch (Exception e)
             {
                 Logger.Write(string.Format("ApplyXslTransform error: {0}.  {1}",
-                    e.GetType().Name, e.Message), THIS_MODULE, 1);
+                    e.GetType().Name, e.Message), THIS_MODULE, (int)EntLibLogPriority.Error);
                 Logger.Write(e.StackTrace.ToString(PvtConstants.AppCulture)
-                    + Environment.NewLine, THIS_MODULE, 1);
+                    + Environment.NewLine, THIS_MODULE, (int)EntLibLogPriority.Error);
             }
             return ret;
         }
@@ -165,7 +165,7 @@ namespace Intel.PVT.Common
             if (xmlDocSrc == null || string.IsNullOrEmpty(xslPath) || string.IsNullOrEmpty(dstFilePath))
             {
                 Logger.Write(
-                  "ApplyXslTransform: null xml source doc, XSL path, or destination path.", THIS_MODULE, 1);
+                  "ApplyXslTransform: null xml source doc, XSL path, or destination path.", THIS_MODULE, (int)EntLibLogPriority.Error);
                 throw new XmlSerializeException(
                     "ApplyXslTransform: null xml source doc, XSL path, or destination path.", THIS_MODULE);
             }
@@ -209,9 +209,9 @@ namespace Intel.PVT.Common
             catch (Exception e)
             {
                 Logger.Write(string.Format("ApplyXslTransform error: {0}.  {1}",
-                    e.GetType().Name, e.Message), THIS_MODULE, 1);
+                    e.GetType().Name, e.Message), THIS_MODULE, (int)EntLibLogPriority.Error);
                 Logger.Write(e.StackTrace.ToString(PvtConstants.AppCulture)
-                    + Environment.NewLine, THIS_MODULE, 1);
+                    + Environment.NewLine, THIS_MODULE, (int)EntLibLogPriority.Error);
             }
             return dstFile;
         }

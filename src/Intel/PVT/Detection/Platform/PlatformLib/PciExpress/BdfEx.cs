@@ -1,4 +1,5 @@
 using System;
+using Intel.PVT.Common;
 using Microsoft.Practices.EnterpriseLibrary.Logging;
 
 namespace Intel.PVT.Detection.Platform.PlatformLib.PciExpress
@@ -32,7 +33,7 @@ namespace Intel.PVT.Detection.Platform.PlatformLib.PciExpress
             if (bus > MAX_BUS || dev > MAX_DEV || fun > MAX_FUN)
             {
                 var msg = string.Format("Attempting to create out of range BDF({0},{1},{2}", bus, dev, fun);
-                Logger.Write(msg, "BdfEx", 1);
+                Logger.Write(msg, "BdfEx", (int)EntLibLogPriority.Error);
                 throw new ArgumentOutOfRangeException(msg);
             }
 
