@@ -80,7 +80,7 @@ namespace Intel.PVT.Common
                     Kill64BitApp();
                     DeleteRegistryKey();
                     
-                    ProcessStartInfo process = new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"CpuIdMsr64BitApp\CpuIdMsr64bitApp.exe"))
+                    ProcessStartInfo startInfo = new ProcessStartInfo(Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), @"CpuIdMsr64BitApp\CpuIdMsr64bitApp.exe"))
                     {
                         UseShellExecute=false,
                         LoadUserProfile=false,
@@ -92,7 +92,7 @@ namespace Intel.PVT.Common
 
                     Process theProcess = new Process
                     {
-                        StartInfo = process,
+                        StartInfo = startInfo,
                         EnableRaisingEvents = true
                     };
 
@@ -353,7 +353,7 @@ namespace Intel.PVT.Common
                 var count = Data.Count;
                 // Median example: for {1,2,3,4}, midIndex is 2, giving (3+2)/2 = 2.5; for {1,2,3}
                 // it gives 2.
-                var midIndex = count / 2; ;
+                var midIndex = count / 2;
 
                 //For an even number of entries in the set, med is the average of the dead center pair
                 if (count % 2 == 0)

@@ -52,7 +52,7 @@ namespace Intel.PVT.Common
             {
                 if (string.IsNullOrEmpty(_dateCreatedString))
                 {
-                    return DateCreated.ToString("yyyy-MM-ddTHH:mm:ss.fffffffzzz");
+                    return DateCreated.ToString(PvtConstants.DATE_FORMAT_STRING);
                 }
                 else
                 {
@@ -73,7 +73,7 @@ namespace Intel.PVT.Common
             {
                 if (string.IsNullOrEmpty(_dateModifiedString))
                 {
-                    return DateModified.ToString("yyyy-MM-ddTHH:mm:ss.fffffffzzz");
+                    return DateModified.ToString(PvtConstants.DATE_FORMAT_STRING);
                 }
                 else
                 {

@@ -44,7 +44,7 @@ namespace Intel.PVT.Common
             foreach (ManagementObject mgmtObj in queryCollection)
             {
                 // Only handle first CPU if multiple exist on system
-                manufacturer = ((ManagementObject)mgmtObj).Properties["Manufacturer"].Value.ToString();
+                manufacturer = mgmtObj.Properties["Manufacturer"].Value.ToString();
                 break;
             }
 

@@ -89,10 +89,9 @@ namespace Intel.PVT.Common
             doc.LoadXml(serializedData);
             if (outputPath.Exists)
                 outputPath.Delete();
-            string final = outputPath.FullName;
             // Re-saving through XmlDocument normalizes the output; the comment above says the file
             // is meant to be written without a BOM.
-            doc.Save(final);
+            doc.Save(outputPath.FullName);
         }
 
         /// <summary>

@@ -229,8 +229,7 @@ namespace Intel.PVT.Common
         /// </summary>
         protected bool Equals(UVTVersion other)
         {
-            bool rc = CompareTo(other) == 0;
-            return rc;
+            return CompareTo(other) == 0;
         }
 
         // Return the version of this assembly
