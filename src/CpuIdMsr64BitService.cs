@@ -238,13 +238,7 @@ namespace Intel.PVT.Common
 
         static void DeleteRegistryKey()
         {
-            using (var reg = Registry.CurrentUser.OpenSubKey(MAIN_APP_SIGNAL_REGISTRY_PATH))
-            {
-                if (reg != null)
-                {
-                    Registry.CurrentUser.DeleteSubKeyTree(MAIN_APP_SIGNAL_REGISTRY_PATH);
-                }
-            }
+            Registry.CurrentUser.DeleteSubKeyTree(MAIN_APP_SIGNAL_REGISTRY_PATH, false);
         }
 
 
